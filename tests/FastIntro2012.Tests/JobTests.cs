@@ -155,19 +155,17 @@ namespace FastIntro2012.Tests
             batch.DrawLine(2, 300, 310, 300, 340, Color.Lime);
             batch.DrawLine(3, 100.9f, 400f, 150.9f, 400f, Color.Blue);
             batch.End();
-            var screen = new Color[1280 * 720];
-            game.GraphicsDevice.GetBackBufferData(screen);
-            Color At(int x, int y) => screen[y * 1280 + x];
+            game.Capture();
 
-            Assert.Equal(Color.Red, At(10, 310));
-            Assert.Equal(Color.Red, At(29, 319));
-            Assert.Equal(Color.Black, At(30, 319));
-            Assert.Equal(Color.Lime, At(299, 325)); // a downward line's width lies to its left
-            Assert.Equal(Color.Black, At(300, 325));
-            Assert.Equal(Color.Black, At(299, 341));
-            Assert.Equal(Color.Blue, At(100, 402)); // float ends are truncated
-            Assert.Equal(Color.Black, At(100, 403));
-            Assert.Equal(Color.Black, At(150, 401));
+            Assert.Equal(Color.Red, game.At(10, 310));
+            Assert.Equal(Color.Red, game.At(29, 319));
+            Assert.Equal(Color.Black, game.At(30, 319));
+            Assert.Equal(Color.Lime, game.At(299, 325)); // a downward line's width lies to its left
+            Assert.Equal(Color.Black, game.At(300, 325));
+            Assert.Equal(Color.Black, game.At(299, 341));
+            Assert.Equal(Color.Blue, game.At(100, 402)); // float ends are truncated
+            Assert.Equal(Color.Black, game.At(100, 403));
+            Assert.Equal(Color.Black, game.At(150, 401));
             Assert.Equal(Color.White, ImprovedSpriteBatch.GetPixelFromTexture(batch.BlankTexture(), Point.Zero));
 
             ImprovedSpriteBatch.FullscreenQuad(2, 1, out var vertices, out var indices);

@@ -74,6 +74,11 @@ namespace FastIntro2012.Tests
         protected override void Draw(GameTime gameTime)
         {
             base.Draw(gameTime);
+            Capture();
+        }
+
+        public void Capture()
+        {
             Screen = new Color[1280 * 720];
             GraphicsDevice.GetBackBufferData(Screen);
         }
