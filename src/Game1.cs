@@ -368,9 +368,10 @@ namespace FastIntro2012
             if (ShouldWeDoSomething(27, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(7, new Vector2(600, 430), 0.03f, 0.6f);
+                iconHandler.AddIcon(8, new Vector2(300, 200), 0.06f, 1);
             }
-            // This check uses the same second as the one above it. It is reached in the same
-            // frame, after the lockout has just been reset.
+            // This check uses the same second as the one above it, whose lockout keeps it from
+            // ever firing, so the branch above also adds icon 8.
             if (ShouldWeDoSomething(27, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(8, new Vector2(300, 200), 0.06f, 1);
@@ -445,10 +446,11 @@ namespace FastIntro2012
             if (ShouldWeDoSomething(70, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(25, new Vector2(512, 384), 0.01f, 1);
+                // Change logo
+                logoPixels = null;
             }
-            // This check uses the same second as the one above it and shares the same lockout. The
-            // null assignment inside it clears the picture only if this branch is the one that
-            // fires.
+            // This check uses the same second as the one above it and shares the same lockout, so
+            // it never fires; the branch above clears the picture instead.
             if (ShouldWeDoSomething(70, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(25, new Vector2(512, 384), 0.01f, 1);

@@ -26,6 +26,16 @@ namespace FastIntro2012
         }
 
         /// <summary>
+        /// Disposes the line-drawing block together with the SpriteBatch.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                blankTexture.Dispose();
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// Returns a Texture2D representation of the line-drawing block.
         /// </summary>
         public Texture2D BlankTexture()

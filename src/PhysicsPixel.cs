@@ -67,9 +67,10 @@ namespace FastIntro2012
             if(distance < sensitivity * 2)
             {
                 Vector2 temp = new Vector2(position.X - pushtmp.X, position.Y - pushtmp.Y);
-                // If the square sits exactly on the push point this vector is zero and normalizing
-                // yields NaN components.
-                temp.Normalize();
+                // A square sitting exactly on the push point has no direction away from it, and
+                // normalizing the zero vector would give NaN, so it is left at zero.
+                if (temp != Vector2.Zero)
+                    temp.Normalize();
                 // Push grows as the point gets closer: at distance 10 with sensitivity 20 the
                 // factor is (20-10)*2 = 20. Between sensitivity and twice it the factor turns
                 // negative, so the square is pulled slightly toward the push direction instead.

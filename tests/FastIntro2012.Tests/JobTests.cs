@@ -93,11 +93,11 @@ namespace FastIntro2012.Tests
                         Assert.Equal(6, TestGame.Field<int>(shown[0], "size"));
                         Assert.Contains(shown, p => p.position != Home(p));
                     }
-                    Assert.Equal(game.Second == 22, shown == null);
+                    Assert.Equal(game.Second is 22 or 70, shown == null);
                 }
             }
-            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 2, 7 }.Concat(Enumerable.Range(9, 19)), added);
-            Assert.Equal(new[] { 6, 22, 25, 60, 72, 85 }, changes);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 2 }.Concat(Enumerable.Range(7, 21)), added);
+            Assert.Equal(new[] { 6, 22, 25, 60, 70, 72, 85 }, changes);
             Assert.Empty(game.IconList);
         });
 
