@@ -23,11 +23,9 @@ namespace FastIntro2012
 
         public PhysicsPixel(Vector2 position, Vector2 cell, Color color , int size)
         {
-            Vector2 originalPosition = new Vector2(position.X + cell.X * size, position.Y + cell.Y * size);
-
             this.cell = cell;
-            this.originalPosition = originalPosition;
-            this.position = originalPosition;
+            this.originalPosition = new Vector2(position.X + cell.X * size, position.Y + cell.Y * size);
+            this.position = this.originalPosition;
             this.color = color;
             this.size = size;
             this.speed = 0.05f;
@@ -37,7 +35,7 @@ namespace FastIntro2012
             this.ignorePush = false;
         }
 
-        internal void Update(GameTime gameTimme)
+        internal void Update(GameTime gameTime)
         {
         }
 
@@ -62,20 +60,19 @@ namespace FastIntro2012
 
         public bool applyPush(Vector2 pushPosition, Vector2 dir)
         {
-            Vector2 pushtmp = pushPosition;
-            float distance = Vector2.Distance(position, pushtmp);
+            float distance = Vector2.Distance(position, pushPosition);
             if(distance < sensitivity * 2)
             {
-                Vector2 temp = new Vector2(position.X - pushtmp.X, position.Y - pushtmp.Y);
+                Vector2 away = new Vector2(position.X - pushPosition.X, position.Y - pushPosition.Y);
                 // A square sitting exactly on the push point has no direction away from it, and
                 // normalizing the zero vector would give NaN, so it is left at zero.
-                if (temp != Vector2.Zero)
-                    temp.Normalize();
+                if (away != Vector2.Zero)
+                    away.Normalize();
                 // Push grows as the point gets closer: at distance 10 with sensitivity 20 the
                 // factor is (20-10)*2 = 20. Between sensitivity and twice it the factor turns
                 // negative, so the square is pulled slightly toward the push direction instead.
-                float x = (sensitivity - distance) * (dir.X + temp.X) * 2;
-                float y = (sensitivity - distance) * (dir.Y + temp.Y) * 2;
+                float x = (sensitivity - distance) * (dir.X + away.X) * 2;
+                float y = (sensitivity - distance) * (dir.Y + away.Y) * 2;
 
                 position = Vector2.Lerp(position, new Vector2(position.X + x, position.Y + y), speed);
                 
@@ -114,19 +111,17 @@ namespace FastIntro2012
         {
             List<PhysicsPixel> returnList = new List<PhysicsPixel>();
             Vector2 position = new Vector2(center.X - texture.Width / 2 * pixelSize , center.Y - texture.Height / 2 * pixelSize);
-            // y walks the width and x the height, so cell (y, x) is column, row.
-            for (int y = 0; y < texture.Width; y++)
+            for (int x = 0; x < texture.Width; x++)
             {
-                for (int x = 0; x < texture.Height; x++)
+                for (int y = 0; y < texture.Height; y++)
                 {
-                    Color color2 = ImprovedSpriteBatch.GetPixelFromTexture(texture,new Point(y,x));
-                    int alpha = (int)(color2.A);
-                    if (alpha > 0)
+                    Color texelColor = ImprovedSpriteBatch.GetPixelFromTexture(texture,new Point(x,y));
+                    if (texelColor.A > 0)
                     {
                         // Color.Transparent means keep each texel's own color.
                         bool useThisColor = color != Color.Transparent;
 
-                        PhysicsPixel p = new PhysicsPixel(position, new Vector2(y, x), useThisColor ? color : color2, pixelSize);
+                        PhysicsPixel p = new PhysicsPixel(position, new Vector2(x, y), useThisColor ? color : texelColor, pixelSize);
                         p.sensitivity = 40;
                         returnList.Add(p);
                     }
