@@ -111,7 +111,7 @@ namespace FastIntro2012
 
 
         /// <summary>
-        /// Lets each scene person if it's time to start a scene ;-)
+        /// Lets each scene know if it's time to start a scene ;-)
         /// </summary>
         /// <param name="addTime">Time in seconds at which the scene will start</param>
         /// <param name="totalSeconds">Time in seconds at which the game has been running</param>
@@ -500,13 +500,12 @@ namespace FastIntro2012
                     // push, and with no icons the pixels just update.
                     if (icon != null)
                     {
-                        Vector2 iconPosition = icon.Position;
                         // The offset runs from the icon to the pixel, so the push points away from
                         // the icon.
-                        Vector2 vector = pixel.position - icon.Position;
+                        Vector2 awayFromIcon = pixel.position - icon.Position;
 
 
-                        pixel.applyPush(iconPosition, vector);
+                        pixel.applyPush(icon.Position, awayFromIcon);
                     }
                 }
             }

@@ -154,7 +154,7 @@ namespace FastIntro2012
                     i.Position,
                     null,
                     Color.White * (i.Fade / 255.0f),
-                    0.0f + i.Fade / 10000.0f,
+                    i.Fade / 10000.0f,
                     new Vector2(iconTextureBank[i.GraphicsId].Width / 2.0f, iconTextureBank[i.GraphicsId].Height / 2.0f),
                     1 + (255 - i.Fade) / 512.0f,
                     SpriteEffects.None,
