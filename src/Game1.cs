@@ -370,12 +370,6 @@ namespace FastIntro2012
                 iconHandler.AddIcon(7, new Vector2(600, 430), 0.03f, 0.6f);
                 iconHandler.AddIcon(8, new Vector2(300, 200), 0.06f, 1);
             }
-            // This check uses the same second as the one above it, whose lockout keeps it from
-            // ever firing, so the branch above also adds icon 8.
-            if (ShouldWeDoSomething(27, totalGameTime / 1000))
-            {
-                iconHandler.AddIcon(8, new Vector2(300, 200), 0.06f, 1);
-            }
             if (ShouldWeDoSomething(29, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(9, new Vector2(300, 200), 0.06f, 1);
@@ -443,14 +437,6 @@ namespace FastIntro2012
             {
                 iconHandler.AddIcon(24, new Vector2(512, 128), 0, 0.4f);
             }
-            if (ShouldWeDoSomething(70, totalGameTime / 1000))
-            {
-                iconHandler.AddIcon(25, new Vector2(512, 384), 0.01f, 1);
-                // Change logo
-                logoPixels = null;
-            }
-            // This check uses the same second as the one above it and shares the same lockout, so
-            // it never fires; the branch above clears the picture instead.
             if (ShouldWeDoSomething(70, totalGameTime / 1000))
             {
                 iconHandler.AddIcon(25, new Vector2(512, 384), 0.01f, 1);
